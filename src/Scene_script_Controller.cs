@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class Scene_script_Controller : MonoBehaviour
+{
+    void Start()
+    {
+    }
+
+    void FixedUpdate()
+    {
+    }
+
+    public void GoToScene(string NombreScene)
+    {
+        UnityEngine.SceneManagement.SceneManager.LoadScene(NombreScene);
+    }
+
+    public void Twitter()
+    {
+        // The link is passed to OpenURL exactly as written, with no scheme.
+        Application.OpenURL("www.twitter.com/Example_Studio");
+    }
+
+    public void Quit()
+    {
+        Application.Quit();
+        // This logs even in the editor, where Application.Quit does nothing.
+        Debug.Log("He abandonado el juego");
+    }
+}
