@@ -99,7 +99,7 @@ public class Player_Triggers : MonoBehaviour
     {
         if (Score < 10)
         {
-            ScoreText.text = Score.ToString("0");
+            ScoreText.text = Score.ToString("00");
         }
         else if (Score < 100)
         {
@@ -183,6 +183,7 @@ public class Player_Triggers : MonoBehaviour
     public void Resume()
     {
         menu_Pause.SetActive(false);
+        menu_Hud.SetActive(true);
         Time.timeScale = 1;
     }
 }
