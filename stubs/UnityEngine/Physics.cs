@@ -32,6 +32,7 @@ namespace UnityEngine
 		internal override Vector3 Extents => new Vector3(radius, Math.Max(height / 2, radius), radius);
 	}
 
+	// Impulse is the only mode called: it adds force / mass to the velocity.
 	public enum ForceMode { Impulse = 1 }
 
 	public sealed class Rigidbody : Component
