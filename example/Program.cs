@@ -19,9 +19,7 @@ public static class Program
 			Materiales(args.Skip(1));
 			return;
 		}
-		SceneManager.Register("Juego", Juego.Construir);
-		SceneManager.LoadScene("Juego");
-		Application.Step();
+		Empezar();
 		Console.WriteLine(Estado());
 		string linea;
 		while (!Application.quitRequested && (linea = Console.ReadLine()) != null)
@@ -29,6 +27,14 @@ public static class Program
 			Comando(linea);
 			Console.WriteLine(Estado());
 		}
+	}
+
+	// Loads "Juego" as Unity loads the first scene, and runs the step that starts its scripts.
+	public static void Empezar()
+	{
+		SceneManager.Register("Juego", Juego.Construir);
+		SceneManager.LoadScene("Juego");
+		Application.Step();
 	}
 
 	public static void Comando(string linea)

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 using Object = UnityEngine.Object;
 using Random = UnityEngine.Random;
@@ -25,9 +24,7 @@ public class JuegoTests
 	public JuegoTests()
 	{
 		Random.InitState(7);
-		SceneManager.Register("Juego", Juego.Construir);
-		SceneManager.LoadScene("Juego");
-		Application.Step();
+		Program.Empezar();
 		bc = GameObject.Find("Manager_Controller").GetComponent<Button_Controller>();
 		pt = bc.playerR.GetComponent<Player_Triggers>();
 		ip = bc.cambiador.GetComponent<InstrumentoPlaying>();
@@ -45,7 +42,7 @@ public class JuegoTests
 		return Array.FindIndex(Juego.carriles, z => Math.Abs(Math.Sqrt(p.x * p.x + p.z * p.z) + z) < 0.05) + 1;
 	}
 
-	static void Marcar(Player_Triggers pt, int score)
+	void Marcar(int score)
 	{
 		pt.Score = score;
 		pt.ShowScoreText();
@@ -86,7 +83,7 @@ public class JuegoTests
 		Assert.Equal(2, Olas());
 		for (var nivel = 2; nivel <= 4; nivel++)
 		{
-			Marcar(pt, 100 * nivel - 99);
+			Marcar(100 * nivel - 99);
 			for (var i = 0; i < 6; i++)
 			{
 				var antes = Notas();
@@ -137,7 +134,7 @@ public class JuegoTests
 		Pulsar("resume");
 		for (var nivel = 1; nivel <= 4; nivel++)
 		{
-			Marcar(pt, 100 * nivel - 99);
+			Marcar(100 * nivel - 99);
 			for (var i = 0; i < 4; i++)
 				Pulsar("up");
 			Assert.Equal(nivel, bc.carril);
@@ -177,7 +174,7 @@ public class JuegoTests
 		var casos = new[] { (5, "05", 1), (100, "100", 1), (101, "101", 2), (200, "200", 2), (201, "201", 3), (300, "300", 3), (301, "301", 4), (1234, "1 234", 4), (12345, "12 345", 4) };
 		foreach (var (score, texto, nivel) in casos)
 		{
-			Marcar(pt, score);
+			Marcar(score);
 			Assert.Equal((texto, nivel), (pt.ScoreText.text, bc.actualLevel));
 		}
 	}
@@ -186,12 +183,12 @@ public class JuegoTests
 	public void LaCancionSigueAlNivelYPasados400EsUnaPistaAlAzar()
 	{
 		Pulsar("resume");
-		Marcar(pt, 101);
+		Marcar(101);
 		Pulsar("wait 0.02");
 		Assert.Equal(2, ip.pistaEnCurso);
 		Assert.True(ip.Pista2Sax.isPlaying && !ip.Pista1Sax.isPlaying);
 		Assert.Equal((1f, 0f, 0f), (ip.Pista2Sax.volume, ip.Pista2Key.volume, ip.Pista2Guit.volume));
-		Marcar(pt, 401);
+		Marcar(401);
 		Assert.InRange(ip.pistaEnCurso, 1, 3);
 		Assert.Equal(new[] { "Pista" + ip.pistaEnCurso }, new[] { ip.Pista1, ip.Pista2, ip.Pista3, ip.Pista4 }.Where(p => p.activeSelf).Select(p => p.name));
 	}
@@ -268,11 +265,11 @@ public class JuegoTests
 	[Fact]
 	public void ElGolpeConGuitarraRompeLaNotaNegraDeDelante()
 	{
-		Marcar(pt, 5);
+		Marcar(5);
 		Pulsar("smash");
 		Assert.Equal(5, pt.Score);
 		Assert.False(anim.GetBool("Guitarr") || ip.Riff.isPlaying);
-		Marcar(pt, 30);
+		Marcar(30);
 		Object.Instantiate(bc.c1Spawners[0], bc.lP_Parent.transform.position, Quaternion.Euler(0, 60, 0));
 		Pulsar("wait 0.02");
 		var nota = Notas().Single();
