@@ -47,6 +47,8 @@ public class InstrumentoPlaying : MonoBehaviour
 
 	// Recoge la pista
 	public int pistaEnCurso;
+	// Pista al azar de pasados los 400 que ya se puso con la mezcla de saxo
+	private int pistaAlAzar;
 	
 	// Brillo del Play al cambiar el instrumento
 	public GameObject saxoHand;
@@ -72,11 +74,13 @@ public class InstrumentoPlaying : MonoBehaviour
 			if(Scorer.GetComponent<Player_Triggers>().Score<400)
 			{
 				pistaEnCurso= player.GetComponent<Button_Controller>().actualLevel;
+				pistaAlAzar=0;
 				CambioDePista();
 				CambioASaxo();
 			}
-			else
+			else if(pistaAlAzar!=pistaEnCurso)
 			{
+				pistaAlAzar=pistaEnCurso;
 				CambioDePista();
 				CambioASaxo();
 			}

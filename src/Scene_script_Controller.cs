@@ -17,8 +17,7 @@ public class Scene_script_Controller : MonoBehaviour
 
     public void Twitter()
     {
-        // The link is passed to OpenURL exactly as written, with no scheme.
-        Application.OpenURL("www.twitter.com/Example_Studio");
+        Application.OpenURL("https://www.twitter.com/Example_Studio");
     }
 
     public void Quit()

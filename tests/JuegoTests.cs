@@ -191,6 +191,12 @@ public class JuegoTests
 		Marcar(401);
 		Assert.InRange(ip.pistaEnCurso, 1, 3);
 		Assert.Equal(new[] { "Pista" + ip.pistaEnCurso }, new[] { ip.Pista1, ip.Pista2, ip.Pista3, ip.Pista4 }.Where(p => p.activeSelf).Select(p => p.name));
+		// The random track takes the sax mix once, then keeps a skill's mix over the following steps.
+		Pulsar("wait 0.02");
+		Assert.Equal(1f, new[] { ip.Pista1Sax, ip.Pista2Sax, ip.Pista3Sax }[ip.pistaEnCurso - 1].volume);
+		Pulsar("dash");
+		Pulsar("wait 0.1");
+		Assert.Equal(1f, new[] { ip.Pista1Key, ip.Pista2Key, ip.Pista3Key }[ip.pistaEnCurso - 1].volume);
 	}
 
 	[Fact]
