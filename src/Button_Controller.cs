@@ -26,11 +26,11 @@ public class Button_Controller : MonoBehaviour
 	public bool OnKnees;
 
 	//Vars TimpoTrascurrido-Distancia
-	private float c1Pos=-21.2f;
 	/// <summary>
 	/// These are the Z positions of lanes 1 to 4. The player target always sits at X 0 and Y 1.25
 	/// on one of them.
 	/// </summary>
+	private float c1Pos=-21.2f;
 	private float c2Pos= -18.6f;
 	private float c3Pos= -16.17f;
 	private float c4Pos= -13.7f;
